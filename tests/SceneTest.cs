@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Threading;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts a fresh world and loads a scene as the start (example/) builds it; what the
+// stand-in prints (sounds, effects, scene loads) is kept in Log.
+public abstract class SceneTest
+{
+    protected readonly StringWriter Log = new StringWriter();
+
+    protected SceneTest(string scene)
+    {
+        Host.Reset();
+        Host.Output = Log;
+        Scenes.Register();
+        SceneManager.LoadScene(scene);
+        Host.Step();
+    }
+
+    protected static GameObject Find(string path) => GameObject.Find(path);
+    protected static T Get<T>(string path) => GameObject.Find(path).GetComponent<T>();
+    protected static object Field(object target, string name) => Host.Get(target, name);
+
+    // Steps frames (paced, as SceneController's wait is in real time) until the condition holds.
+    protected static bool StepUntil(Func<bool> condition, int maxFrames = 300)
+    {
+        for (int i = 0; i < maxFrames && !condition(); i++)
+        {
+            Host.Step();
+            Thread.Sleep(5);
+        }
+        return condition();
+    }
+}
