@@ -26,6 +26,7 @@ public abstract class SceneTest
     protected static GameObject Find(string path) => GameObject.Find(path);
     protected static T Get<T>(string path) => GameObject.Find(path).GetComponent<T>();
     protected static object Field(object target, string name) => Host.Get(target, name);
+    protected static void Place(string path, float x, float y, float z) => Find(path).transform.position = new Vector3(x, y, z);
 
     // Steps frames (paced, as SceneController's wait is in real time) until the condition holds.
     protected static bool StepUntil(Func<bool> condition, int maxFrames = 300)
