@@ -93,10 +93,11 @@ public static class Program
     // The object's world position, then each component's serialized fields and public properties.
     static string Show(GameObject go)
     {
-        var parts = go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c =>
+        var parts = go.GetComponents<Component>().Where(c => c.GetType() != typeof(Transform)).Select(c =>
         {
             var values = Host.SerializedFields(c.GetType()).Where(f => !(f.IsPrivate && f.DeclaringType.Assembly == typeof(Component).Assembly)).Select(f => f.Name + "=" + Format(f.GetValue(c)))
-                .Concat(c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(UnityEngine.Object) && p.GetIndexParameters().Length == 0)
+                .Concat(c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(p => c is Transform ? p.DeclaringType == c.GetType() : p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(UnityEngine.Object))
                     .Select(p => p.Name + "=" + Format(p.GetValue(c))));
             return c.GetType().Name + "(" + string.Join(", ", values) + ")";
         });

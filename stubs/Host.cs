@@ -108,10 +108,14 @@ namespace StandIn
             Input.held.Clear();
             var scripts = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Host).Assembly.GetName().Name)).SelectMany(a => a.GetTypes())
-                .Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && t.TypeInitializer != null && !t.ContainsGenericParameters);
+                .Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.ContainsGenericParameters);
             foreach (var type in scripts)
             {
-                type.TypeInitializer.Invoke(null, null);
+                foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                {
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                }
+                type.TypeInitializer?.Invoke(null, null);
             }
         }
     }

@@ -28,14 +28,30 @@ public abstract class SceneTest
     protected static object Field(object target, string name) => Host.Get(target, name);
     protected static void Place(string path, float x, float y, float z) => Find(path).transform.position = new Vector3(x, y, z);
 
-    // Steps frames (paced, as SceneController's wait is in real time) until the condition holds.
-    protected static bool StepUntil(Func<bool> condition, int maxFrames = 300)
+    // Steps frames until the condition holds; pausePerFrame paces them in real time, as
+    // SceneController waits a real second before it loads a scene.
+    protected static bool StepUntil(Func<bool> condition, int maxFrames, int pausePerFrame = 0)
     {
         for (int i = 0; i < maxFrames && !condition(); i++)
         {
             Host.Step();
-            Thread.Sleep(5);
+            Thread.Sleep(pausePerFrame);
         }
         return condition();
+    }
+
+    protected static bool Loads(string probe) => StepUntil(() => Find(probe) != null, 200, 16);
+
+    // A seed of Unity's Random whose next draws make the condition true.
+    protected static int SeedWhere(Func<bool> draws)
+    {
+        for (int seed = 0; ; seed++)
+        {
+            UnityEngine.Random.InitState(seed);
+            if (draws())
+            {
+                return seed;
+            }
+        }
     }
 }
