@@ -90,7 +90,8 @@ public static class Program
 
     static GameObject Find(string path) => GameObject.Find(path) ?? throw new ArgumentException("no object " + path);
 
-    // The object's world position, then each component's serialized fields and public properties.
+    // The object's world position, rotation and children, then each component's serialized fields
+    // and public properties.
     static string Show(GameObject go)
     {
         var parts = go.GetComponents<Component>().Where(c => c.GetType() != typeof(Transform)).Select(c =>
@@ -101,7 +102,8 @@ public static class Program
                     .Select(p => p.Name + "=" + Format(p.GetValue(c))));
             return c.GetType().Name + "(" + string.Join(", ", values) + ")";
         });
-        return $"{Host.PathOf(go)} at {go.transform.position}: {string.Join("; ", parts)}";
+        var children = Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).name);
+        return $"{Host.PathOf(go)} at {go.transform.position} rotation {go.transform.eulerAngles} children [{string.Join(", ", children)}]: {string.Join("; ", parts)}";
     }
 
     static string Format(object value, int depth = 0)

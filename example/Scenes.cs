@@ -218,7 +218,7 @@ public static class Scenes
         var ghost = Obj("Ghost", parent, 0, 0, 0, "Ghost");
         ghost.AddComponent<Animator>();
         Host.Add<AudioSource>(ghost, ("clip", Asset<AudioClip>("ghostHit")));
-        Host.Add<Rigidbody>(ghost, ("drag", 2f));
+        Host.Add<Rigidbody>(ghost, ("drag", 1f));
         Box(ghost, new Vector3(1, 2, 1), new Vector3(0, 1, 0));
         Host.Add<CharacterStatus>(ghost, ("m_maxHp", 30), ("m_hp", 30), ("m_attackPower", 10));
         ghost.AddComponent<HealthSystem>();

@@ -49,9 +49,9 @@ public class ModifyHealth : MonoBehaviour
         // 同じだった場合処理を終了する
         if (_collider.gameObject.transform.root.gameObject == _collider.gameObject)
         {
-            // A root collider has no parent to climb. Otherwise the search climbs to the root, or
-            // to the first ancestor above the direct parent tagged "Rex". Only a "Rex" or "Ghost"
-            // found there is damaged, and never through "RexVirusAttackArea". A "Rex" also
+            // A root collider has no parent to climb. Otherwise the search climbs from the direct
+            // parent to the first ancestor tagged "Rex" or "Ghost", or to the root. Only a "Rex" or
+            // "Ghost" found there is damaged, and never through "RexVirusAttackArea". A "Rex" also
             // receives this object's own collider for its RexVirus check.
             return;
         }
@@ -60,7 +60,7 @@ public class ModifyHealth : MonoBehaviour
         GameObject collisionForObject = _collider.gameObject.transform.parent.gameObject;
 
         // 対象がボスエナミーと移譲か
-        while (collisionForObject.tag != "Rex" || collisionForObject.tag != "Ghost")
+        while (collisionForObject.tag != "Rex" && collisionForObject.tag != "Ghost")
         {
             // 自分の子かつ最上ルートと判定部分が同じだった場合
             if (collisionForObject == collisionForObject.transform.root.gameObject)

@@ -28,8 +28,8 @@ public class SpecialSkillModifyHealth : MonoBehaviour
 
         GameObject parentObject = _collider.gameObject.transform.parent.gameObject;
 
-        // Walks up the hierarchy, stopping at the root or at the first ancestor tagged Rex.
-        while(  parentObject.tag != "Rex" || parentObject.tag != "Ghost" )
+        // Walks up the hierarchy, stopping at the first ancestor tagged Rex or Ghost, or at the root.
+        while(  parentObject.tag != "Rex" && parentObject.tag != "Ghost" )
         {
             if( parentObject == parentObject.transform.root.gameObject )
             {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
@@ -69,5 +70,86 @@ public class EnemyTests : SceneTest
         Place("Player", 0, 0, 40);
         Assert.True(StepUntil(() => state.RexNowState != RexState.E_RexStateNum.TailAttackState, 160));
         Assert.Contains("Rex(Clone) plays rexTail once", Log.ToString());
+    }
+
+    [Fact]
+    public void GhostsWalkTheirAreaDropVirusesAndAtHpZeroFallDownAndLeave()
+    {
+        Place("Player", 0, 0, 25);
+        Host.Step(2);
+        var ghost = Find("GhostArea/Ghost(Clone)");
+        var walk = ghost.GetComponent<WalkAroundState>();
+        var destination = (Vector3)Field(walk, "m_destinationPos");
+        Assert.InRange(destination.x, -6f, 6f);
+        Assert.InRange(destination.z, 19f, 31f);
+        Assert.NotNull(Find("Virus(Clone)"));
+        var start = ghost.transform.position;
+        Host.Step(30);
+        Assert.NotEqual(start, ghost.transform.position);
+        Assert.True(StepUntil(() => walk.IsArrive, 1500));
+        Host.Step(290);
+        Assert.True(walk.IsArrive);
+        Assert.True(StepUntil(() => !walk.IsArrive, 20));
+
+        var detector = (List<GameObject>)Field(Get<LockOnTargetDetector>("Player/LockOnDetector"), "m_target");
+        Assert.Contains(ghost, detector);
+        Kill(ghost);
+        Assert.Equal(GhostState.E_GhostStateNum.FallDownState, ghost.GetComponent<GhostState>().GhostNowState);
+        Assert.Equal(1, Get<EnemyAliveNum>("EnemyManager").m_ghost.GetNum());
+        Assert.DoesNotContain(ghost, detector);
+        Host.Step(58);
+        Assert.NotNull(ghost);
+        Assert.True(StepUntil(() => ghost == null, 4));
+    }
+
+    [Fact]
+    public void GhostPopSpawnsAGhostInItsNestOnItsTimer()
+    {
+        Host.Step(1195);
+        Assert.Null(Find("GhostNest(Clone)"));
+        Host.Step(10);
+        var nest = Find("GhostNest(Clone)");
+        Assert.Equal(new Vector3(-25, 0, 25), nest.transform.position);
+        Host.Step(2);
+        Assert.Equal(GhostState.E_GhostStateNum.WalkAroundState, Get<GhostState>("GhostNest(Clone)/Ghost").GhostNowState);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheLockOnListTakesEachEnemyOnceAndDropsItWhenItLeaves()
+    {
+        Place("Player", 0, 0, 25);
+        Host.Step(3);
+        var detector = Get<LockOnTargetDetector>("Player/LockOnDetector");
+        var targets = (List<GameObject>)Field(detector, "m_target");
+        Assert.Equal(3, targets.Count);
+        detector.SendMessage("OnTriggerEnter", Get<Collider>("GhostArea/Ghost(Clone)"));
+        Assert.Equal(3, targets.Count);
+        int element = 3;
+        Assert.Null(detector.GetTarget(ref element));
+        Assert.Equal(0, element);
+
+        Place("Player", 0, 0, 0);
+        Host.Step(3);
+        Assert.Single(targets);
+    }
+
+    [Fact]
+    public void TheEnemyNumFlagIsSetOnceTheAreasGhostsAreGone()
+    {
+        var flg = Get<FlgSystem_EnemyNum>("GhostArea");
+        flg.enabled = true;
+        Host.Step(70);
+        Assert.False(flg.Flg);
+        Place("Player", 0, 0, 25);
+        Host.Step(5);
+        Assert.False(flg.Flg);
+        Kill(Find("GhostArea").transform.GetChild(0).gameObject);
+        Kill(Find("GhostArea").transform.GetChild(1).gameObject);
+        Host.Step(55);
+        Assert.False(flg.Flg);
+        Assert.True(StepUntil(() => flg.Flg, 10));
+        Host.Step(1);
+        Assert.False(flg.enabled);
     }
 }

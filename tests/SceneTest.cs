@@ -40,6 +40,14 @@ public abstract class SceneTest
         return condition();
     }
 
+    // Deals a killing blow once the target's invincible frames are over.
+    protected static void Kill(GameObject target)
+    {
+        var health = target.GetComponent<HealthSystem>();
+        StepUntil(() => (int)Field(health, "m_invincibleTime") == 0, 40);
+        health.ModifyHealth(1000);
+    }
+
     protected static bool Loads(string probe) => StepUntil(() => Find(probe) != null, 200, 16);
 
     // A seed of Unity's Random whose next draws make the condition true.

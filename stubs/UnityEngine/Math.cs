@@ -123,7 +123,7 @@ namespace UnityEngine
         {
             deg %= 360f;
             if (deg < 0) deg += 360f;
-            return deg >= 359.9999f ? 0 : deg;
+            return deg >= 359.9999f ? 0f : deg + 0f;
         }
 
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
