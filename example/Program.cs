@@ -90,7 +90,7 @@ public static class Program
 
     static GameObject Find(string path) => GameObject.Find(path) ?? throw new ArgumentException("no object " + path);
 
-    // The object's world position, rotation and children, then each component's serialized fields
+    // The object's world position, rotation, scale and children, then each component's serialized fields
     // and public properties.
     static string Show(GameObject go)
     {
@@ -103,7 +103,7 @@ public static class Program
             return c.GetType().Name + "(" + string.Join(", ", values) + ")";
         });
         var children = Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).name);
-        return $"{Host.PathOf(go)} at {go.transform.position} rotation {go.transform.eulerAngles} children [{string.Join(", ", children)}]: {string.Join("; ", parts)}";
+        return $"{Host.PathOf(go)} at {go.transform.position} rotation {go.transform.eulerAngles} scale {go.transform.localScale} children [{string.Join(", ", children)}]: {string.Join("; ", parts)}";
     }
 
     static string Format(object value, int depth = 0)

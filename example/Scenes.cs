@@ -233,7 +233,7 @@ public static class Scenes
 
     static GameObject Virus(GameObject cleanEffect) => Prefab("Virus", virus =>
     {
-        Host.Add<ReduceVirus>(virus, ("m_deleteStartTime", 1800), ("m_deleteHPSpeed", 0.0002f));
+        Host.Add<ReduceVirus>(virus, ("m_deleteStartTime", 1800), ("m_deleteHPSpeed", 0.002f));
         Host.Add<VirusCleanEffectPop>(virus, ("m_popObject", cleanEffect));
         var hitBox = Obj("HitBox", virus, 0, 0, 0, "Virus");
         Host.Add<SphereCollider>(hitBox, ("isTrigger", true), ("radius", 0.3f));
@@ -271,6 +271,7 @@ public static class Scenes
             Host.Set(rex.GetComponent<RexKnockBackState>(), "m_ChangeLen", 4f);
             Host.Set(rex.GetComponent<RexVirusAttackState>(), "m_virusObject", rexVirus);
             Wire(rex.AddComponent<CollisionDetector>(), rex.GetComponent<RexKnockBackState>(), "Hit");
+            Box(Obj("Body", rex, 0, 2, 0), new Vector3(3, 4, 5), Vector3.zero, true);
             var tail = Obj("Tail", rex, 0, 1, -4);
             Box(tail, new Vector3(2, 2, 4), Vector3.zero, true);
             Wire(tail.AddComponent<CollisionDetector>(), rex.GetComponent<RexTailAttackState>(), "HitArea");

@@ -40,13 +40,13 @@ public class RexVirusAttackState : MonoBehaviour
 
         var stateinfo = m_rexState.RexAnimator.GetCurrentAnimatorStateInfo( 0 );
 
-        //アニメーションの指定時間にプレイヤーに向けてウイルスを発射する
+        //アニメーションの指定時間にプレイヤーの体の中心に向けてウイルスを発射する
         if( m_rexState.RexAnimator.GetCurrentAnimatorClipInfo( 0 )[0].clip.length * stateinfo.normalizedTime > m_shotTime && !m_isShot )
         {
             Vector3 shotPos = transform.position;
             shotPos.y += m_shotHeight;
             GameObject virus = Instantiate( m_virusObject, shotPos, Quaternion.identity );
-            virus.GetComponent<Rigidbody>().velocity = ( m_rexState.Player.transform.position - shotPos ).normalized * m_shotSpeed;
+            virus.GetComponent<Rigidbody>().velocity = ( m_rexState.Player.GetComponent<Collider>().bounds.center - shotPos ).normalized * m_shotSpeed;
             m_isShot = true;
         }
 

@@ -152,4 +152,47 @@ public class EnemyTests : SceneTest
         Host.Step(1);
         Assert.False(flg.enabled);
     }
+
+    [Fact]
+    public void RexsTailAndVirusesKnockThePlayerBackAVirusStaysWhereOneLandsAndRexDiesAtHpZero()
+    {
+        Place("Player", 0, 0, 60);
+        Host.Step(2);
+        var rex = Find("BossArea/Rex(Clone)");
+        var state = rex.GetComponent<RexState>();
+        var knockBack = Get<PlayerKnockBack>("Player");
+        rex.transform.position = new Vector3(0, 0, 57);
+        Place("Player", 0, 0, 55);
+        Host.Step(1);
+        Assert.Equal(RexState.E_RexStateNum.TailAttackState, state.RexNowState);
+        Place("Player", 0, 0, 61);
+        Host.Step(2);
+        Assert.True(knockBack.IsKnockBack);
+        Host.Step(56);
+        Assert.DoesNotContain("plays rexTail", Log.ToString());
+        Host.Step(4);
+        Assert.Contains("[audio] BossArea/Rex(Clone) plays rexTail once", Log.ToString());
+
+        Host.Step(120);
+        rex.transform.position = new Vector3(0, 0, 70);
+        Place("Player", 0, 0, 45);
+        state.RexVirusAttackStart();
+        Assert.True(StepUntil(() => knockBack.IsKnockBack, 240));
+        Assert.Equal(90, Get<CharacterStatus>("Player").Hp);
+        Assert.Null(Find("Virus(Clone)"));
+
+        Host.Step(60);
+        Place("Player", 0, 0, 45);
+        state.RexVirusAttackStart();
+        Assert.True(StepUntil(() => Find("RexVirus(Clone)") != null, 40));
+        Place("Player", 15, 0, 45);
+        Assert.True(StepUntil(() => Find("Virus(Clone)") != null, 240));
+        Assert.Contains("[audio] RexVirus(Clone) plays virusArrive once", Log.ToString());
+        Assert.Null(Find("RexVirus(Clone)"));
+
+        Kill(rex);
+        Host.Step(1);
+        Assert.True(rex == null);
+        Assert.Equal(0, Get<EnemyPopInArea>("BossArea").GetAliveEnemyNum("Rex"));
+    }
 }

@@ -28,6 +28,13 @@ namespace UnityEngine
         }
     }
 
+    // An axis-aligned box in world space.
+    public struct Bounds
+    {
+        public Vector3 min, max;
+        public Vector3 center => (min + max) / 2;
+    }
+
     public abstract class Collider : Component
     {
         [SerializeField] bool m_Enabled = true;
@@ -35,23 +42,27 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector3 center;
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        public abstract Bounds bounds { get; }
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
 
-        internal (Vector3 min, Vector3 max) WorldBounds()
+        public override Bounds bounds
         {
-            Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
-            for (int i = 0; i < 8; i++)
+            get
             {
-                var corner = center + Vector3.Scale(size / 2, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
-                var p = transform.TransformPoint(corner);
-                min = Vector3.Min(min, p);
-                max = Vector3.Max(max, p);
+                var b = new Bounds { min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = new Vector3(float.MinValue, float.MinValue, float.MinValue) };
+                for (int i = 0; i < 8; i++)
+                {
+                    var corner = center + Vector3.Scale(size / 2, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+                    var p = transform.TransformPoint(corner);
+                    b.min = Vector3.Min(b.min, p);
+                    b.max = Vector3.Max(b.max, p);
+                }
+                return b;
             }
-            return (min, max);
         }
     }
 
@@ -59,10 +70,20 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
 
-        internal (Vector3 center, float radius) WorldSphere()
+        internal float WorldRadius()
         {
             var s = transform.lossyScale;
-            return (transform.TransformPoint(center), radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))));
+            return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+        }
+
+        public override Bounds bounds
+        {
+            get
+            {
+                var c = transform.TransformPoint(center);
+                var r = new Vector3(WorldRadius(), WorldRadius(), WorldRadius());
+                return new Bounds { min = c - r, max = c + r };
+            }
         }
     }
 
@@ -155,20 +176,17 @@ namespace UnityEngine
         {
             if (a is SphereCollider sa && b is SphereCollider sb)
             {
-                var (ca, ra) = sa.WorldSphere();
-                var (cb, rb) = sb.WorldSphere();
-                return Vector3.Distance(ca, cb) <= ra + rb;
+                return Vector3.Distance(sa.bounds.center, sb.bounds.center) <= sa.WorldRadius() + sb.WorldRadius();
             }
-            if (a is BoxCollider ba && b is BoxCollider bb)
+            Bounds ba = a.bounds, bb = b.bounds;
+            if (a is BoxCollider && b is BoxCollider)
             {
-                var (minA, maxA) = ba.WorldBounds();
-                var (minB, maxB) = bb.WorldBounds();
-                return minA.x <= maxB.x && maxA.x >= minB.x && minA.y <= maxB.y && maxA.y >= minB.y && minA.z <= maxB.z && maxA.z >= minB.z;
+                return ba.min.x <= bb.max.x && ba.max.x >= bb.min.x && ba.min.y <= bb.max.y && ba.max.y >= bb.min.y && ba.min.z <= bb.max.z && ba.max.z >= bb.min.z;
             }
-            var sphere = (a as SphereCollider ?? b as SphereCollider).WorldSphere();
-            var (min, max) = (a as BoxCollider ?? b as BoxCollider).WorldBounds();
-            var closest = Vector3.Max(min, Vector3.Min(max, sphere.center));
-            return Vector3.Distance(closest, sphere.center) <= sphere.radius;
+            var sphere = a as SphereCollider ?? (SphereCollider)b;
+            var box = a is BoxCollider ? ba : bb;
+            var closest = Vector3.Max(box.min, Vector3.Min(box.max, sphere.bounds.center));
+            return Vector3.Distance(closest, sphere.bounds.center) <= sphere.WorldRadius();
         }
     }
 }
