@@ -77,7 +77,7 @@ public static class Program
                     break;
                 case "place": Find(c[1]).transform.position = new Vector3(F(2), F(3), F(4)); break;
                 case "send": Find(c[1]).SendMessage(c[2], c.Length > 3 ? c[3] : null); break;
-                case "show": Console.WriteLine(Show(Find(c[1]))); break;
+                case "show": Console.WriteLine(Show(Find(string.Join(' ', c.Skip(1))))); break;
                 default: Console.WriteLine("[host] unknown command: " + c[0]); break;
             }
         }

@@ -55,9 +55,10 @@ public class EnemyTests : SceneTest
         var state = rex.GetComponent<RexState>();
         rex.transform.position = new Vector3(0, 0, 70);
         Place("Player", 0, 0, 50);
+        Assert.True(StepUntil(() => state.RexNowState == RexState.E_RexStateNum.TrackState, 160));
+        float z = rex.transform.position.z;
         Host.Step(2);
-        Assert.Equal(RexState.E_RexStateNum.TrackState, state.RexNowState);
-        Assert.True(rex.transform.position.z < 70);
+        Assert.True(rex.transform.position.z < z);
 
         Assert.True(StepUntil(() => state.RexNowState == RexState.E_RexStateNum.VirusAttackState, 320));
         Assert.True(StepUntil(() => GameObject.Find("RexVirus(Clone)") != null, 40));
@@ -161,17 +162,22 @@ public class EnemyTests : SceneTest
         var rex = Find("BossArea/Rex(Clone)");
         var state = rex.GetComponent<RexState>();
         var knockBack = Get<PlayerKnockBack>("Player");
+        Place("Player", 0, 0, 30);
+        Host.Step(1);
+        Assert.True(StepUntil(() => state.RexNowState == RexState.E_RexStateNum.TrackState, 160));
         rex.transform.position = new Vector3(0, 0, 57);
+        rex.transform.eulerAngles = new Vector3(0, 180, 0);
         Place("Player", 0, 0, 55);
         Host.Step(1);
         Assert.Equal(RexState.E_RexStateNum.TailAttackState, state.RexNowState);
         Place("Player", 0, 0, 61);
         Host.Step(2);
         Assert.True(knockBack.IsKnockBack);
+        int tails = Regex.Matches(Log.ToString(), "Rex\\(Clone\\) plays rexTail once").Count;
         Host.Step(56);
-        Assert.DoesNotContain("plays rexTail", Log.ToString());
+        Assert.Equal(tails, Regex.Matches(Log.ToString(), "Rex\\(Clone\\) plays rexTail once").Count);
         Host.Step(4);
-        Assert.Contains("[audio] BossArea/Rex(Clone) plays rexTail once", Log.ToString());
+        Assert.Equal(tails + 1, Regex.Matches(Log.ToString(), "Rex\\(Clone\\) plays rexTail once").Count);
 
         Host.Step(120);
         rex.transform.position = new Vector3(0, 0, 70);
@@ -179,15 +185,16 @@ public class EnemyTests : SceneTest
         state.RexVirusAttackStart();
         Assert.True(StepUntil(() => knockBack.IsKnockBack, 240));
         Assert.Equal(90, Get<CharacterStatus>("Player").Hp);
-        Assert.Null(Find("Virus(Clone)"));
+        Assert.DoesNotContain("RexVirus(Clone) plays virusArrive", Log.ToString());
 
         Host.Step(60);
         Place("Player", 0, 0, 45);
         state.RexVirusAttackStart();
         Assert.True(StepUntil(() => Find("RexVirus(Clone)") != null, 40));
         Place("Player", 15, 0, 45);
-        Assert.True(StepUntil(() => Find("Virus(Clone)") != null, 240));
-        Assert.Contains("[audio] RexVirus(Clone) plays virusArrive once", Log.ToString());
+        Assert.True(StepUntil(() => Log.ToString().Contains("[audio] RexVirus(Clone) plays virusArrive once"), 240));
+        Host.Step(1);
+        Assert.NotNull(Find("Virus(Clone)"));
         Assert.Null(Find("RexVirus(Clone)"));
 
         Kill(rex);

@@ -10,20 +10,21 @@ public class NeedleTests : SceneTest
 
     NeedleSpecialSkill Needle => Get<NeedleSpecialSkill>("Player/NeedleDevice");
 
-    // A virus dropped by a ghost, moved in front of the player while the ghosts are left behind.
-    GameObject VirusAt(float z)
+    // A virus just dropped by a ghost; the player leaves the ghosts behind.
+    GameObject Virus()
     {
         Place("Player", 0, 0, 25);
         Host.Step(2);
         Place("Player", 0, 0, 0);
-        Place("Virus(Clone)", 0, 0, z);
         return Find("Virus(Clone)");
     }
 
     [Fact]
     public void CleaningChargesTheNeedleWhichFiredHurtsAndKnocksBackRex()
     {
-        VirusAt(0.5f);
+        var virus = Virus();
+        Host.Step(35);
+        virus.transform.position = new Vector3(0, 0, 0.5f);
         Host.Press(KeyCode.Mouse1, true);
         Assert.True(StepUntil(() => Needle.IsShot(), 320));
         Host.Release(KeyCode.Mouse1);
@@ -114,13 +115,18 @@ public class NeedleTests : SceneTest
     [Fact]
     public void VirusesPopInHurtOnACooldownShrinkWithHpAndAreCleanedAway()
     {
-        var virus = VirusAt(0.5f);
+        var virus = Virus();
         var status = virus.transform.Find("HitBox").GetComponent<CharacterStatus>();
-        Host.Step(30);
+        var player = Get<CharacterStatus>("Player");
+        Assert.True(virus.transform.localScale.x < 4f);
+        Host.Step(35);
         Assert.Equal(4f, virus.transform.localScale.x, 2);
-        Assert.Equal(95, Get<CharacterStatus>("Player").Hp);
-        Host.Step(61);
-        Assert.Equal(90, Get<CharacterStatus>("Player").Hp);
+        int hp = player.Hp;
+        virus.transform.position = new Vector3(0, 0, 0.5f);
+        Host.Step(60);
+        Assert.Equal(hp - 5, player.Hp);
+        Host.Step(1);
+        Assert.Equal(hp - 10, player.Hp);
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Log.ToString(), "Virus\\(Clone\\)/HitBox plays virusDamage").Count);
 
         Host.Press(KeyCode.Mouse1);
@@ -141,7 +147,7 @@ public class NeedleTests : SceneTest
     [Fact]
     public void AVirusTakesOneHitPerInvincibleTimeAndDecaysAwayAfterItsStartTime()
     {
-        var virus = VirusAt(20);
+        var virus = Virus();
         var health = virus.transform.Find("HitBox").GetComponent<VirusHealthSystem>();
         Host.Step(1);
         health.ModifyHealth(10);

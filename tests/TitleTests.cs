@@ -103,4 +103,16 @@ public class TitleTests : SceneTest
         change.SpriteChange();
         Assert.Equal("loadingNormal", change.GetComponent<Image>().sprite.name);
     }
+
+    [Fact]
+    public void ThePressLogoPulsesItsAlpha()
+    {
+        var image = Get<Image>("Canvas/PressLogo");
+        Assert.Equal(1f / 60, image.color.a, 3);
+        Host.Step(59);
+        Assert.True(image.color.a >= 0.99f);
+        Assert.True(StepUntil(() => image.color.a <= 0.1f, 60));
+        Host.Step(10);
+        Assert.True(image.color.a > 0.2f);
+    }
 }
