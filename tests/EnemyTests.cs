@@ -124,7 +124,7 @@ public class EnemyTests : SceneTest
         var detector = Get<LockOnTargetDetector>("Player/LockOnDetector");
         var targets = (List<GameObject>)Field(detector, "m_target");
         Assert.Equal(3, targets.Count);
-        detector.SendMessage("OnTriggerEnter", Get<Collider>("GhostArea/Ghost(Clone)"));
+        detector.gameObject.SendMessage("OnTriggerEnter", Get<Collider>("GhostArea/Ghost(Clone)"));
         Assert.Equal(3, targets.Count);
         int element = 3;
         Assert.Null(detector.GetTarget(ref element));

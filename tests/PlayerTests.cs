@@ -94,7 +94,7 @@ public class PlayerTests : SceneTest
         Host.Step(2);
         var ghost = Find("GhostArea/Ghost(Clone)");
         var sword = Find("Player/FlightDevice/HitBoxRight");
-        ghost.transform.Find("Body").SendMessage("OnTriggerEnter", sword.GetComponent<Collider>());
+        ghost.transform.Find("Body").gameObject.SendMessage("OnTriggerEnter", sword.GetComponent<Collider>());
         sword.SendMessage("OnTriggerEnter", ghost.transform.Find("Body").GetComponent<Collider>());
         Assert.Equal(20, ghost.GetComponent<CharacterStatus>().Hp);
 

@@ -25,6 +25,5 @@ namespace UnityEngine.Rendering.PostProcessing
 
     public abstract class PostProcessEffectRenderer<T> where T : PostProcessEffectSettings
     {
-        public T settings { get; internal set; }
     }
 }

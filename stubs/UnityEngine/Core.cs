@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -45,20 +44,16 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Instantiate(original, null, true, position, rotation);
 
+        // The scripts instantiate GameObjects only.
         static T Instantiate<T>(T original, Transform parent, bool place, Vector3 position, Quaternion rotation) where T : Object
         {
-            var source = original as GameObject ?? (original as Component).gameObject;
-            var copy = Serializer.CopyHierarchy(source, parent);
+            var copy = Serializer.CopyHierarchy(original as GameObject, parent);
             if (place)
             {
                 copy.transform.position = position;
                 copy.transform.rotation = rotation;
             }
-            if (original is GameObject)
-            {
-                return copy as T;
-            }
-            return copy.GetComponent(original.GetType()) as T;
+            return copy as T;
         }
     }
 
@@ -71,13 +66,10 @@ namespace UnityEngine
         internal readonly List<Component> m_components = new List<Component>();
         internal bool m_keep;
         internal bool m_asset;
-        bool m_active = true;
 
         public string tag { get; set; } = "Untagged";
         public Transform transform { get; }
         public GameObject gameObject => this;
-
-        public GameObject() : this("GameObject") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -96,10 +88,6 @@ namespace UnityEngine
             c.m_gameObject = this;
             m_components.Add(c);
         }
-
-        public bool activeSelf => m_active;
-        public bool activeInHierarchy => m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public void SetActive(bool value) { m_active = value; }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -154,15 +142,13 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public static GameObject Find(string name)
         {
             var parts = name.Trim('/').Split('/');
-            foreach (var go in World.Objects(true).Where(g => g.name == parts[0]))
+            foreach (var go in World.Objects().Where(g => g.name == parts[0]))
             {
                 var t = go.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t != null && t.gameObject.activeInHierarchy)
+                if (t != null)
                 {
                     return t.gameObject;
                 }
@@ -170,7 +156,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindGameObjectWithTag(string tag) => World.Objects(true).FirstOrDefault(g => g.tag == tag);
+        public static GameObject FindGameObjectWithTag(string tag) => World.Objects().FirstOrDefault(g => g.tag == tag);
     }
 
     public class Component : Object
@@ -187,7 +173,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => m_gameObject.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => m_gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -200,6 +185,7 @@ namespace UnityEngine
     {
         internal IEnumerator m_routine;
         internal MonoBehaviour m_owner;
+        internal float m_startTime;
     }
 
     public class MonoBehaviour : Behaviour
@@ -210,7 +196,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            var co = new Coroutine { m_routine = routine, m_owner = this };
+            var co = new Coroutine { m_routine = routine, m_owner = this, m_startTime = Time.time };
             if (Loop.Resume(co))
             {
                 Loop.coroutines.Add(co);
@@ -228,7 +214,6 @@ namespace UnityEngine
         internal Vector3 m_localScale = Vector3.one;
 
         public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
-        public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
         public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
         public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => m_localRotation = Quaternion.Euler(value); }
 
@@ -259,7 +244,7 @@ namespace UnityEngine
             return new Vector3(v.x / m_localScale.x, v.y / m_localScale.y, v.z / m_localScale.z);
         }
 
-        public Transform parent { get => m_parent; set => SetParent(value, true); }
+        public Transform parent => m_parent;
         public Transform root => m_parent == null ? this : m_parent.root;
         public int childCount => m_children.Count;
         public Transform GetChild(int index) => m_children[index];

@@ -18,11 +18,10 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> roots = new List<GameObject>();
 
-        internal static IEnumerable<GameObject> Objects(bool activeOnly) =>
-            roots.ToList().SelectMany(r => r.transform.SelfAndDescendants()).Select(t => t.gameObject)
-                .Where(g => !activeOnly || g.activeInHierarchy);
+        internal static IEnumerable<GameObject> Objects() =>
+            roots.ToList().SelectMany(r => r.transform.SelfAndDescendants()).Select(t => t.gameObject);
 
-        internal static List<T> Components<T>() => Objects(true).SelectMany(g => g.m_components.OfType<T>()).ToList();
+        internal static List<T> Components<T>() => Objects().SelectMany(g => g.m_components.OfType<T>()).ToList();
     }
 
     // Runs posted continuations (e.g. after `await Task.Delay`) inside the frame loop, as Unity's does.
@@ -76,9 +75,10 @@ namespace UnityEngine
                         Call(due.owner, due.method, null, false);
                     }
                 }
-                foreach (var co in coroutines.ToList())
+                // `yield return null` resumes on the frame after the one it was started in.
+                foreach (var co in coroutines.Where(c => c.m_startTime < Time.time).ToList())
                 {
-                    if (!co.m_owner || !co.m_owner.gameObject.activeInHierarchy || !Resume(co))
+                    if (!co.m_owner || !Resume(co))
                     {
                         coroutines.Remove(co);
                     }
@@ -126,7 +126,7 @@ namespace UnityEngine
         {
             foreach (var b in World.Components<MonoBehaviour>())
             {
-                if (b.m_started && b.enabled && b && b.gameObject.activeInHierarchy)
+                if (b.m_started && b.enabled && b)
                 {
                     Call(b, message, null, false);
                 }
@@ -136,7 +136,7 @@ namespace UnityEngine
         static void PointerEvents()
         {
             hovered.RemoveWhere(g => !g);
-            foreach (var go in World.Objects(true).ToList())
+            foreach (var go in World.Objects().ToList())
             {
                 var handlers = go.m_components.OfType<Behaviour>().Where(b => b.enabled && b is IEventSystemHandler).ToList();
                 if (!(go.transform is RectTransform rect) || handlers.Count == 0)
@@ -336,7 +336,6 @@ namespace UnityEngine
         {
             bool rect = source.transform is RectTransform;
             var go = new GameObject(source.name, rect ? new[] { typeof(RectTransform) } : Type.EmptyTypes) { tag = source.tag };
-            go.SetActive(source.activeSelf);
             map[source] = go;
             map[source.transform] = go.transform;
             if (parent != null)

@@ -14,17 +14,12 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float drag;
-        public float mass = 1f;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * (Time.deltaTime / mass); break;
-                case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
+            // The mass is 1: a force or an acceleration acts over the step, an impulse or a velocity
+            // change at once.
+            velocity += mode == ForceMode.Force || mode == ForceMode.Acceleration ? force * Time.deltaTime : force;
         }
     }
 
@@ -91,7 +86,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     internal static class Physics
@@ -157,7 +151,7 @@ namespace UnityEngine
             }
         }
 
-        static bool Alive(Collider c) => c && c.enabled && c.gameObject.activeInHierarchy;
+        static bool Alive(Collider c) => c && c.enabled;
 
         // Messages go to every script on the collider's own object, disabled ones too.
         static void Send(Collider target, string message, object arg)
