@@ -28,9 +28,10 @@ public static class Scenes
         Button(canvas, "StartButton", 480, 200, controller.GetComponent<SceneController>(), "StartStage", se);
         Button(canvas, "EndButton", 480, 120, controller.GetComponent<SceneController>(), "EndGame", se);
         var eye = UiImage(canvas, "TitleEye", 480, 400, 53, 35);
+        eye.GetComponent<Image>().sprite = Asset<Sprite>("eyeNormal");
         Host.Add<AudioSource>(eye, ("clip", Asset<AudioClip>("eyeVoice")));
         var sprites = Host.Get(eye.AddComponent<TitleImageEye>(), "m_spritelist");
-        Host.Set(sprites, "NomalSprite", Asset<Sprite>("eyeNormal"));
+        Host.Set(sprites, "NomalSprite", eye.GetComponent<Image>().sprite);
         Host.Set(sprites, "SpecialSprite", Asset<Sprite>("eyeSpecial"));
         UiImage(canvas, "PressLogo", 480, 300, 300, 40).AddComponent<ChangeAlpha>();
         Obj("Cursor").AddComponent<CreateCursor>();
@@ -325,7 +326,8 @@ public static class Scenes
         var button = UiImage(canvas, name, x, y, 200, 50);
         var box = button.AddComponent<SelectTextBox>();
         var sprites = Host.Get(box, "m_setImageList");
-        Host.Set(sprites, "m_normalImage", Asset<Sprite>(name + "Normal"));
+        button.GetComponent<Image>().sprite = Asset<Sprite>(name + "Normal");
+        Host.Set(sprites, "m_normalImage", button.GetComponent<Image>().sprite);
         Host.Set(sprites, "m_selectImage", Asset<Sprite>(name + "Select"));
         Wire(box, target, method, "m_clickEvent");
         if (se != null)
