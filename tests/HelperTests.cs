@@ -86,7 +86,10 @@ public class HelperTests : SceneTest
     [Fact]
     public void SpaceWritesTheScreenshot()
     {
-        File.Delete("Assets/ScreenShot/ScreenShot.png");
+        if (Directory.Exists("Assets"))
+        {
+            Directory.Delete("Assets", true);
+        }
         Host.Press(KeyCode.Space);
         Host.Step(1);
         Assert.True(File.Exists("Assets/ScreenShot/ScreenShot.png"));
