@@ -28,6 +28,7 @@ namespace UnityEngine
     {
         public Vector3 min, max;
         public Vector3 center => (min + max) / 2;
+        public override string ToString() => $"Center: {center}, Extents: {(max - min) / 2}";
     }
 
     public abstract class Collider : Component
