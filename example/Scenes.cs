@@ -1,7 +1,6 @@
 // The game's three scenes, built as Unity would load them: objects with the project's real
 // components, the values an Inspector would hold, the Inspector-wired events, the prefabs and the
 // Resources they use. Art, clips and effects are blank named placeholders.
-using System.Linq;
 using Effekseer;
 using StandIn;
 using UnityEngine;
@@ -258,9 +257,8 @@ public static class Scenes
         return Prefab("Rex", rex =>
         {
             rex.tag = "Rex";
-            var clips = new[] { ("TailAttack", 2f), ("VirusAttack", 1.5f) }.Select(c => { var clip = Asset<AnimationClip>(c.Item1); clip.length = c.Item2; return clip; });
             var controller = Asset<RuntimeAnimatorController>("Rex");
-            controller.animationClips = clips.ToArray();
+            controller.animationClips = new[] { Clip("TailAttack", 2f), Clip("VirusAttack", 1.5f) };
             Host.Add<Animator>(rex, ("runtimeAnimatorController", controller));
             rex.AddComponent<AudioSource>();
             Box(rex, new Vector3(3, 4, 5), new Vector3(0, 2, 0));
@@ -299,6 +297,13 @@ public static class Scenes
     }
 
     static T Asset<T>(string name) where T : Object, new() => Host.Asset<T>(name);
+
+    static AnimationClip Clip(string name, float length)
+    {
+        var clip = Asset<AnimationClip>(name);
+        clip.length = length;
+        return clip;
+    }
 
     static GameObject UiImage(GameObject canvas, string name, float x = 0, float y = 0, float width = 100, float height = 100)
     {
