@@ -10,6 +10,10 @@ public class CameraShake : MonoBehaviour
     // 揺れの大きさ
     [SerializeField, Header("揺れの大きさ")]
     private float m_magnitude;
+    // 揺れる前の位置
+    private Vector3 m_pos;
+    // 動いている揺れの数
+    private int m_shakeNum;
 
     // 画面を揺らす処理
     public void Shake()
@@ -21,9 +25,13 @@ public class CameraShake : MonoBehaviour
     // 画面を揺らす処理を分けて記述
     private IEnumerator DoShake()
     {
-        // The start position is captured once per shake. Every offset is taken from it, so the
-        // shake does not drift, and it is restored at the end.
-        Vector3 l_pos = transform.localPosition;
+        // The start position is captured by the first of overlapping shakes. Every offset is taken
+        // from it, so the shake does not drift, and the last shake to end restores it.
+        if (m_shakeNum++ == 0)
+        {
+            m_pos = transform.localPosition;
+        }
+        Vector3 l_pos = m_pos;
         float l_elapsed = 0f;
 
         // With m_duration at zero or below, the loop is skipped and the position is only written
@@ -47,7 +55,10 @@ public class CameraShake : MonoBehaviour
         }
 
         // 基前の地点に補完している
-        transform.localPosition = l_pos;
+        if (--m_shakeNum == 0)
+        {
+            transform.localPosition = l_pos;
+        }
     }
 
     // Start is called before the first frame update

@@ -66,9 +66,8 @@ public class FadeManager : MonoBehaviour
         }
         else
         {
-            // Destroy(this) removes only this component, not its GameObject, so the duplicate
-            // overlay object stays in the scene.
-            Destroy(this);
+            // The duplicate overlay object goes with its component.
+            Destroy(gameObject);
         }
     }
 

@@ -27,7 +27,7 @@ public class GhostFallDownState : MonoBehaviour
 
         //アニメーションが終わったら自分を削除
         //ghostアニメーションは二桁しかないが、一桁目を見るようになっているので注意
-        if( m_ghostState.GhostAnimator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime >= 1.0f )
+        if( m_ghostState.GhostAnimator.GetCurrentAnimatorStateInfo( 0 ).IsName( "FallDown" ) && m_ghostState.GhostAnimator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime >= 1.0f )
         {
             Destroy( gameObject );
         }

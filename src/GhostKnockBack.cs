@@ -24,7 +24,7 @@ public class GhostKnockBack : MonoBehaviour
 
         //アニメーション終了時、状態を歩く状態にする
         //ghostアニメーションは二桁しかないが、一桁目を見るようになっているので注意
-        if( m_ghostState.GhostAnimator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime >= 1.0f )
+        if( m_ghostState.GhostAnimator.GetCurrentAnimatorStateInfo( 0 ).IsName( "KnockBack" ) && m_ghostState.GhostAnimator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime >= 1.0f )
         {
            m_ghostState.GhostWalkStart();
         }

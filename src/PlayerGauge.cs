@@ -22,7 +22,7 @@ public class PlayerGauge : MonoBehaviour
     public void GreenGaugeReduction(float _reductionValue)
     {
         // これからへらすHPの割合を計算
-        float hpRatio = (m_playerStatus.Hp - _reductionValue) / m_playerStatus.MaxHp;
+        float hpRatio = (m_passHp - _reductionValue) / m_playerStatus.MaxHp;
 
         // 計算結果をゲージに反映
         m_greenGauge.fillAmount = hpRatio;

@@ -31,7 +31,7 @@ public class RexKnockBackState : MonoBehaviour
         Vector3 PlayerPos = m_rexState.Player.transform.position;
 
         //アニメーションの時間を見て行動を決める
-        if( m_rexState.RexAnimator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime >= 1.0f )
+        if( m_rexState.RexAnimator.GetCurrentAnimatorStateInfo( 0 ).IsName( "KnockBack" ) && m_rexState.RexAnimator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime >= 1.0f )
         {
             //一定距離離れているとノックバックした敵を追跡する
             if(Vector3.Distance(m_rexState.pos, PlayerPos) > m_ChangeLen)

@@ -36,6 +36,9 @@ public class RexTailAttackState : MonoBehaviour
         //尻尾攻撃状態ではない時以下の処理を行わない
         if( m_rexState.RexNowState != RexState.E_RexStateNum.TailAttackState )
         {
+            // 他の状態で抜けた時（ノックバック）も次の尻尾攻撃のために戻しておく
+            m_SoundEffectFlg = false;
+            m_animeCount = 0;
             return;
         }
 
@@ -58,7 +61,7 @@ public class RexTailAttackState : MonoBehaviour
             if(m_animeCount > m_animeTime)
             {
                 m_rexState.RexTrackStart();
-                // The flag resets only on leaving through this path, so the sound plays once per
+                // The flag resets on leaving, by this path or another, so the sound plays once per
                 // attack.
                 m_SoundEffectFlg = false;
                 m_animeCount = 0;

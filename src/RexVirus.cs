@@ -77,7 +77,7 @@ public class RexVirus : MonoBehaviour
             {
                 Instantiate(m_virusEffectObject, gameObject.transform.position, Quaternion.identity);
                 //サウンド再生
-                m_soundSource.PlayOneShot(m_virusArriveSoundEffect);
+                AudioSource.PlayClipAtPoint(m_virusArriveSoundEffect, gameObject.transform.position);
                 m_hitBoxCountTime = 0;
                 //当たり判定をOFFにする
                 m_HitBox.enabled = false;

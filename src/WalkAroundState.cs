@@ -48,9 +48,9 @@ public class WalkAroundState : MonoBehaviour
             m_walkAreaObject = gameObject.transform.parent.gameObject;
         }
 
-        // Seeding from the current millisecond gives ghosts created in the same millisecond the
-        // same first destination.
-        UnityEngine.Random.InitState(DateTime.Now.Millisecond);
+        // Seeding from the current millisecond and this object's ID gives ghosts created in the
+        // same millisecond their own first destinations.
+        UnityEngine.Random.InitState(DateTime.Now.Millisecond + GetInstanceID());
         CreateRandomPostion();
         m_ghostState = GetComponent<GhostState>();
         m_rigidbody = GetComponent<Rigidbody>();

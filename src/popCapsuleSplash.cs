@@ -27,10 +27,10 @@ public class popCapsuleSplash : MonoBehaviour
         {
             return;
         }
-        // Loads the prefab from a Resources folder path; the position written here goes to the
-        // loaded asset, and the instance is placed by the Instantiate arguments.
+        // Loads the prefab from a Resources folder path; the position is written to the instance,
+        // not to the loaded asset.
         GameObject obj = (GameObject)Resources.Load( "Prefabs/Effect/attackSplash" );
+        obj = Instantiate( obj, other.gameObject.transform.position, Quaternion.identity );
         obj.transform.position = other.gameObject.transform.position;
-        Instantiate( obj, other.gameObject.transform.position, Quaternion.identity );
     }
 }

@@ -178,6 +178,9 @@ public class EnemyTests : SceneTest
         Assert.Equal(tails, Regex.Matches(Log.ToString(), "Rex\\(Clone\\) plays rexTail once").Count);
         Host.Step(4);
         Assert.Equal(tails + 1, Regex.Matches(Log.ToString(), "Rex\\(Clone\\) plays rexTail once").Count);
+        state.RexKnockBackStart();
+        Place("Player", 0, 0, 55);
+        Assert.True(StepUntil(() => Regex.Matches(Log.ToString(), "Rex\\(Clone\\) plays rexTail once").Count == tails + 2, 150));
 
         Host.Step(120);
         rex.transform.position = new Vector3(0, 0, 70);
@@ -185,17 +188,18 @@ public class EnemyTests : SceneTest
         state.RexVirusAttackStart();
         Assert.True(StepUntil(() => knockBack.IsKnockBack, 240));
         Assert.Equal(90, Get<CharacterStatus>("Player").Hp);
-        Assert.DoesNotContain("RexVirus(Clone) plays virusArrive", Log.ToString());
+        Assert.DoesNotContain("One shot audio plays virusArrive", Log.ToString());
 
         Host.Step(60);
         Place("Player", 0, 0, 45);
         state.RexVirusAttackStart();
         Assert.True(StepUntil(() => Find("RexVirus(Clone)") != null, 40));
         Place("Player", 15, 0, 45);
-        Assert.True(StepUntil(() => Log.ToString().Contains("[audio] RexVirus(Clone) plays virusArrive once"), 240));
+        Assert.True(StepUntil(() => Log.ToString().Contains("[audio] One shot audio plays virusArrive"), 240));
         Host.Step(1);
         Assert.NotNull(Find("Virus(Clone)"));
         Assert.Null(Find("RexVirus(Clone)"));
+        Assert.NotNull(Find("One shot audio"));
 
         Kill(rex);
         Host.Step(1);

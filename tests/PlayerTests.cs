@@ -64,7 +64,10 @@ public class PlayerTests : SceneTest
         Get<HealthSystem>("Player").ModifyHealth(90);
         Assert.Equal(0, status.Hp);
         float yaw = Find("CameraAxis").transform.eulerAngles.y;
-        Host.Step(30);
+        Host.Step(5);
+        Get<CameraShake>("CameraAxis").Shake();
+        Host.Step(25);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(0, 3, 0), Find("CameraAxis").transform.position), 3);
         Assert.False(Get<NewFlightDevice>("Player/FlightDevice").enabled);
         Assert.False(Get<NeedleSpecialSkill>("Player/NeedleDevice").enabled);
         Assert.False(Get<PlayerClean>("Player").enabled);

@@ -30,6 +30,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !this;
         public override int GetHashCode() => m_id;
+        public int GetInstanceID() => m_id;
         public override string ToString() => name;
 
         public static void Destroy(Object obj) => Loop.Destroy(obj);

@@ -23,7 +23,9 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
+        internal string name;
         public float normalizedTime { get; internal set; }
+        public bool IsName(string name) => this.name == name;
     }
 
     public struct AnimatorClipInfo
@@ -53,7 +55,7 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) => m_bools[name] = value;
         public bool GetBool(string name) => m_bools.TryGetValue(name, out var v) && v;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { normalizedTime = m_normalizedTime };
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = m_state, normalizedTime = m_normalizedTime };
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) => new[] { new AnimatorClipInfo { clip = Clip() } };
 
         internal void Advance() => m_normalizedTime += Time.deltaTime / Clip().length;
@@ -68,6 +70,16 @@ namespace UnityEngine
         {
             isPlaying = true;
             Host.Output.WriteLine($"[audio] {Host.PathOf(gameObject)} plays {(clip ? clip.name : "nothing")}");
+        }
+
+        // The sound plays from an object of its own at the position, which outlives the caller
+        // (kept until the scene unloads: clips have no length here).
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var source = new GameObject("One shot audio").AddComponent<AudioSource>();
+            source.transform.position = position;
+            source.clip = clip;
+            source.Play();
         }
 
         public void PlayOneShot(AudioClip clip) => Host.Output.WriteLine($"[audio] {Host.PathOf(gameObject)} plays {(clip ? clip.name : "nothing")} once");
