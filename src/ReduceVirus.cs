@@ -47,10 +47,10 @@ public class ReduceVirus : MonoBehaviour
         // 大きさの変更
         float scale = gameObject.transform.localScale.x;
         scale -= 0.01f;
-        // Never below the target, so the scale shrinks but never grows back here.
+        // Never below the target; a scale already under it (the start animation growing it) is left as it is.
         if (scale < m_nextScal)
         {
-            scale = m_nextScal;
+            scale = gameObject.transform.localScale.x < m_nextScal ? gameObject.transform.localScale.x : m_nextScal;
         }
         gameObject.transform.localScale = new Vector3(scale, scale, scale);
 
