@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// The TPS camera and lock-on, the debug and mini-map cameras (job 6).
+// The TPS camera and lock-on, the debug and mini-map cameras.
 public class CameraTests : SceneTest
 {
     public CameraTests() : base("Stage1-1") { }

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// Ghosts, Rex, the areas that pop them and the counts (jobs 7, 8, 10).
+// Ghosts, Rex, the areas that pop them and the counts.
 public class EnemyTests : SceneTest
 {
     public EnemyTests() : base("Stage1-1") { }

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 using Xunit;
 
-// Effects and helpers (job 14).
+// Effects and helpers.
 public class HelperTests : SceneTest
 {
     public HelperTests() : base("Stage1-1") { }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The needle special skill and the viruses whose cleaning charges it (jobs 5, 9).
+// The needle special skill and the viruses whose cleaning charges it.
 public class NeedleTests : SceneTest
 {
     public NeedleTests() : base("Stage1-1") { }

@@ -3,8 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The player: health and its feedback, the sword, cleaning and knock-back (jobs 3, 4 and the
-// player's side of 5, 8, 9).
+// The player: health and its feedback, the sword, cleaning and knock-back.
 public class PlayerTests : SceneTest
 {
     public PlayerTests() : base("Stage1-1") { }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The clear screen (job 12).
+// The clear screen.
 public class ClearTests : SceneTest
 {
     public ClearTests() : base("ClearScene") { }
@@ -22,7 +22,7 @@ public class ClearTests : SceneTest
     }
 }
 
-// The stage's ends and its cursor: the goal, the bad end, Escape (jobs 12, 13).
+// The stage's ends and its cursor: the goal, the bad end, Escape.
 public class StageEndTests : SceneTest
 {
     public StageEndTests() : base("Stage1-1") { }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The title menu and eye, and the scene flow with its fade (jobs 1, 2).
+// The title menu and eye, and the scene flow with its fade.
 public class TitleTests : SceneTest
 {
     public TitleTests() : base("TitleScene") { }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The tutorial message window and the FlgSystem conditions that hold it (job 11).
+// The tutorial message window and the FlgSystem conditions that hold it.
 public class TutorialTests : SceneTest
 {
     public TutorialTests() : base("Stage1-1") { }
