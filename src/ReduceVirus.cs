@@ -65,9 +65,9 @@ public class ReduceVirus : MonoBehaviour
     void ChangeNextScal()
     {
         // 現在の体力÷最大体力
-        float hoge = (float)m_hitBox.GetComponent<CharacterStatus>().Hp / (float)m_hitBox.GetComponent<CharacterStatus>().MaxHp;
+        float hpRate = (float)m_hitBox.GetComponent<CharacterStatus>().Hp / (float)m_hitBox.GetComponent<CharacterStatus>().MaxHp;
         // 初期サイズ×（現在体力/最大体力）
-        m_nextScal = m_initScal * hoge;
+        m_nextScal = m_initScal * hpRate;
 
         // 推移スタートしていない
         m_deleteStartTime -= 1;
