@@ -17,7 +17,7 @@ public class LockOnTargetDetector : MonoBehaviour
     void Start()
     {
         // リストのゼロを解除
-        m_target.Add((GameObject)null);
+        m_target.Add(null);
         
     }
 

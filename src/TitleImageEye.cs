@@ -68,13 +68,8 @@ public class TitleImageEye : MonoBehaviour, IPointerEnterHandler,IPointerExitHan
 
     private bool RareEyes()
     {
-        bool _tempBool = false;
         // Range with ints excludes 3, so this is true one time in three.
-        if (UnityEngine.Random.Range(0, 3) == 0)
-        {
-            _tempBool = true;
-        }
-        return _tempBool;
+        return UnityEngine.Random.Range(0, 3) == 0;
     }
 
     /// <summary>
